@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class BossMelee : EnemyMelee
+{
+    public override void Start()
+    {
+        base.Start();
+
+        Debug.Log("GRITOOOO!!!");
+    }
+}
