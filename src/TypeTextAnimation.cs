@@ -22,7 +22,11 @@ public class TypeTextAnimation : MonoBehaviour
 
     public void StartTyping()
     {
-        StopCoroutine(typing);
+        if (typing != null)
+        {
+            StopCoroutine(typing);
+        }
+
         typing = StartCoroutine(TypeText());
     }
 
