@@ -21,7 +21,11 @@ public class MenuTests
         Assert.False(cover.texts[0].gameObject.activeSelf);
         Assert.False(menu.mainMenu.activeSelf);
 
+        AudioSource slash = cover.GetComponent<AnimationEventReceiver>().audioSource;
+        cover.gameObject.SendMessage("PlaySound");
+        Assert.True(slash.isPlaying);
         cover.gameObject.SendMessage("OnAnimationEnd");
+        Assert.False(slash.isPlaying);
         host.Run();
         Assert.True(menu.mainMenu.activeSelf);
         Assert.True(menu.rawImage.activeSelf);

@@ -56,8 +56,6 @@ namespace UnityEngine
     public struct RaycastHit2D
     {
         public Collider2D collider;
-        public Vector2 point;
-        public float distance;
 
         public static implicit operator bool(RaycastHit2D hit) => hit.collider != null;
     }
@@ -164,7 +162,7 @@ namespace UnityEngine
                 if (!Slab(start.x, direction.x, min.x, max.x, ref enter, ref exit) || !Slab(start.y, direction.y, min.y, max.y, ref enter, ref exit) || enter >= best)
                     continue;
                 best = enter;
-                nearest = new RaycastHit2D { collider = c, point = start + direction * enter, distance = direction.magnitude * enter };
+                nearest = new RaycastHit2D { collider = c };
             }
             return nearest;
         }
