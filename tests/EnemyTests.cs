@@ -201,9 +201,7 @@ public class EnemyTests
         host.Run(0.6f);
         Assert.True(animator.GetBool("Climb"));
         Assert.True(thwomp.transform.position.y > 1f);
-        float top = 0f;
-        for (int i = 0; i < 100; i++, host.Run()) top = Mathf.Max(top, thwomp.transform.position.y);
-        Assert.True(top > 5.8f);
+        Assert.True(Play.MaxOver(host, 100, () => thwomp.transform.position.y) > 5.8f);
     }
 
     [Fact]

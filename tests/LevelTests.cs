@@ -113,13 +113,9 @@ public class LevelTests
     private static float Apex(Host host, int jumpFrames)
     {
         host.Hold(KeyCode.Space);
-        float top = 0f;
-        for (int i = 0; i < 60; i++, host.Run())
-        {
-            if (i == jumpFrames) host.Release(KeyCode.Space);
-            top = Mathf.Max(top, Play.Player.transform.position.y);
-        }
-        return top;
+        float held = Play.MaxOver(host, jumpFrames, () => Play.Player.transform.position.y);
+        host.Release(KeyCode.Space);
+        return Mathf.Max(held, Play.MaxOver(host, 60 - jumpFrames, () => Play.Player.transform.position.y));
     }
 
     [Fact]

@@ -41,6 +41,14 @@ static class Play
         throw new MissingFieldException(field);
     }
 
+    /// <summary>The highest value read over the coming frames.</summary>
+    public static float MaxOver(Host host, int frames, Func<float> value)
+    {
+        float top = float.MinValue;
+        for (int i = 0; i < frames; i++, host.Run()) top = Mathf.Max(top, value());
+        return top;
+    }
+
     public static GameObject Player => GameObject.FindWithTag("Player");
 
     public static void Teleport(GameObject gameObject, float x, float y)

@@ -1,17 +1,9 @@
-using System;
 using Cinemachine;
 using UnityEngine;
 using Xunit;
 
 public class WorldTests
 {
-    private static float MaxOver(Host host, int frames, Func<float> value)
-    {
-        float top = float.MinValue;
-        for (int i = 0; i < frames; i++, host.Run()) top = Mathf.Max(top, value());
-        return top;
-    }
-
     [Fact]
     public void CelestePlatformWaitsCarriesThePlayerToBLaunchesAndReturns()
     {
@@ -31,9 +23,9 @@ public class WorldTests
         Assert.Equal(platform.transform, Play.Player.transform.parent);
         host.Run(0.6f);
         Assert.True(platform.transform.position.y > 1f && Play.Player.transform.position.y > platform.transform.position.y);
-        float launch = MaxOver(host, 60, () => Play.Player.GetComponent<Rigidbody2D>().velocity.y);
+        float launch = Play.MaxOver(host, 60, () => Play.Player.GetComponent<Rigidbody2D>().velocity.y);
         Assert.True(launch > 8f);
-        Assert.Equal(0.5f, -MaxOver(host, 100, () => -platform.transform.position.y), 2);
+        Assert.Equal(0.5f, -Play.MaxOver(host, 100, () => -platform.transform.position.y), 2);
     }
 
     [Fact]
