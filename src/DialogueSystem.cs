@@ -142,6 +142,7 @@ public class DialogueSystem : MonoBehaviour
     /// </summary>
     public void EndDialogue()
     {
+        typeText.StopAllCoroutines();
         dialogueUI.Disable();
 
         state = STATE.DISABLED;

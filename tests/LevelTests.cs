@@ -70,6 +70,16 @@ public class LevelTests
         host.Run();
         Assert.False(Play.Find<DialogueSystem>().isStartedDialogue());
         Assert.False(Play.Get<TMP_Text>(Play.Find<NPC_Dialogue>(), "tmpText").enabled);
+
+        Play.Teleport(Play.Player, 6f, 1f);
+        host.Run(1f);
+        TMP_Text talk = Play.Find<TypeTextAnimation>().GetComponent<TMP_Text>();
+        Assert.Equal("", talk.text);
+        Assert.False(Play.Find<DialogueSystem>().isStartedDialogue());
+        host.Press(KeyCode.E);
+        Assert.StartsWith("A ", talk.text);
+        host.Run(1f);
+        Assert.Equal("A floresta está doente.", talk.text);
     }
 
     [Fact]

@@ -120,6 +120,12 @@ namespace UnityEngine
             return coroutine;
         }
 
+        internal static void StopRoutines(MonoBehaviour owner)
+        {
+            foreach (Coroutine coroutine in routines)
+                if (coroutine.owner == owner) coroutine.done = true;
+        }
+
         private static void Step(Coroutine coroutine)
         {
             if (!coroutine.routine.MoveNext())

@@ -159,6 +159,8 @@ namespace UnityEngine
             if (routine != null) routine.done = true;
         }
 
+        public void StopAllCoroutines() => Engine.StopRoutines(this);
+
         public void Invoke(string methodName, float time) => StartCoroutine(InvokeLater(methodName, time));
 
         private IEnumerator InvokeLater(string methodName, float time)
