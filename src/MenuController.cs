@@ -169,11 +169,10 @@ public class MenuController : MonoBehaviour
             }
 
             XmlSerializer serializer = new XmlSerializer(typeof(ConfigModel));
-            FileStream normalFile = File.OpenRead(normalPath);
+            using FileStream normalFile = File.OpenRead(normalPath);
             // DTDs are forbidden and there is no resolver, so the file cannot pull in external
             // entities.
             XmlReader reader = XmlReader.Create(normalFile, new XmlReaderSettings { DtdProcessing = DtdProcessing.Prohibit, XmlResolver = null });
-            // If Deserialize throws, the stream is never closed; the catch only logs.
             var configs = (ConfigModel)serializer.Deserialize(reader);
             normalFile.Close();
 

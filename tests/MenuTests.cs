@@ -95,7 +95,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void WithNoSettingsFileNothingIsApplied()
+    public void WithNoOrABrokenSettingsFileNothingIsAppliedUntilSave()
     {
         Screen.SetResolution(640, 480, true);
         string output = Play.Output(() => Play.Start("Menu"));
@@ -103,6 +103,20 @@ public class MenuTests
         Assert.Contains("Configs é nulo", output);
         Assert.Equal(640, Screen.width);
         Assert.Equal(0, Play.Find<MenuController>().resolution.value);
+
+        string folder = Play.NewFolder();
+        File.WriteAllText(Path.Combine(folder, "ConfigData.save"), "<?xml version=\"1.0\"?><ConfigModel><resolution><wid");
+        output = Play.Output(() => Play.Start("Menu", folder));
+        Assert.Contains("Configs é nulo", output);
+        Assert.Equal(640, Screen.width);
+
+        MenuController menu = Play.Find<MenuController>();
+        menu.OptionsMenu();
+        menu.resolution.value = 1;
+        menu.Save();
+        Assert.Contains("<width>1280</width>", File.ReadAllText(Path.Combine(folder, "ConfigData.save")));
+        Assert.Equal(1280, Screen.width);
+        Assert.True(menu.mainMenu.activeSelf);
     }
 
     [Fact]
