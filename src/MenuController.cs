@@ -329,9 +329,14 @@ public class MenuController : MonoBehaviour
     // SALVAGUARDA DE DADOS
     public void SaveLanguageConfig(Language selectedLanguage)
     {
-        // Only the language changes; other saved settings are kept, and a missing file starts from
-        // defaults.
-        var configs = LoadConfigs() ?? new ConfigModel();
+        // Only the language changes; other saved settings are kept. With no readable file the whole
+        // settings are written and applied from the menu's controls, which hold the new language.
+        var configs = LoadConfigs();
+        if (configs == null)
+        {
+            SaveConfigs();
+            return;
+        }
         configs.language = selectedLanguage;
         SaveConfigs(configs);
     }

@@ -156,6 +156,14 @@ public class MenuTests
         Assert.Equal((int)Language.English, PlayerPrefs.GetInt("SelectedLanguage"));
         Assert.Contains("<language>English</language>", File.ReadAllText(Path.Combine(folder, "ConfigData.save")));
 
+        string output = Play.Output(() => host = Play.Start("Menu", folder));
+        Assert.DoesNotContain("Exception", output);
+        menu = Play.Find<MenuController>();
+        menu.MainMenu();
+        host.Run();
+        Assert.Equal((int)Language.English, menu.language.value);
+        Assert.Equal("New Game", Label("new_game").text);
+
         menu.language.value = (int)Language.Portuguese;
         Assert.Equal("Novo Jogo", Label("new_game").text);
     }
