@@ -130,7 +130,8 @@ public class CelesteStylePlatform : MonoBehaviour
 
     private void ApplyImpulseProportionalToDistance()
     {
-        if (player != null)
+        // Only on the way to B; once launched at B the player gets no second impulse.
+        if (player != null && movingToB)
         {
             // Calcula a distância atual entre a plataforma e B
             float distanceToB = Vector3.Distance(transform.position, pointB.position);

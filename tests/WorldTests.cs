@@ -24,7 +24,7 @@ public class WorldTests
         host.Run(0.6f);
         Assert.True(platform.transform.position.y > 1f && Play.Player.transform.position.y > platform.transform.position.y);
         float launch = Play.MaxOver(host, 60, () => Play.Player.GetComponent<Rigidbody2D>().velocity.y);
-        Assert.True(launch > 8f);
+        Assert.InRange(launch, 8f, 10f);
         Assert.Equal(0.5f, -Play.MaxOver(host, 100, () => -platform.transform.position.y), 2);
     }
 
