@@ -11,6 +11,7 @@ public class NPC_Dialogue : MonoBehaviour
     [SerializeField] private TMP_Text tmpText;
     private Animator animNPC;
     public bool deusa = false;
+    private bool startedDialogue = false;
 
     //  VARIAVEIS DA CLASS COMPONENT
     private Player player;
@@ -41,17 +42,19 @@ public class NPC_Dialogue : MonoBehaviour
             if (Input.GetKeyDown(KeyCode.E))
             {
                 dialogueSystem.StartDialogue();
+                startedDialogue = true;
 
             }
         }
         else
         {
-            // Every NPC out of range ends an active dialogue, so with several NPCs in the scene
-            // any of them can close it.
-            if (dialogueSystem.isStartedDialogue())
+            // Only the NPC the dialogue was started with ends it, so other NPCs out of range leave
+            // it open.
+            if (startedDialogue && dialogueSystem.isStartedDialogue())
             {
                 dialogueSystem.EndDialogue();
             }
+            startedDialogue = false;
 
             DisableText();
         }

@@ -12,7 +12,14 @@ public class LevelTests
     [Fact]
     public void NpcDialogueTypesSkipsAdvancesAndEnds()
     {
-        Host host = Play.Start("Level_1");
+        Host host = Play.Start(() =>
+        {
+            Program.Level1();
+            // Another NPC, out of range, must leave the dialogue open.
+            GameObject other = Program.Make("OtherNPC", 30f, 1f);
+            other.AddComponent<Animator>();
+            other.AddComponent<NPC_Dialogue>().Set("tmpText", Program.Text("OtherPrompt", other.transform));
+        });
         Play.Teleport(Play.Player, 6f, 1f);
         host.Run();
         DialogueUI ui = Play.Find<DialogueUI>();
