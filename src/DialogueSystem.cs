@@ -28,7 +28,7 @@ public class DialogueSystem : MonoBehaviour
     {
         typeText = FindObjectOfType<TypeTextAnimation>();
         dialogueUI = FindObjectOfType<DialogueUI>();
-        languageManager = languageManager ?? FindObjectOfType<LanguageManager>();
+        if (languageManager == null) languageManager = FindObjectOfType<LanguageManager>();
 
         // Typing reports its end through this callback, which moves the state to WAITING so Enter
         // can advance.
