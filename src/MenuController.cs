@@ -156,7 +156,7 @@ public class MenuController : MonoBehaviour
 
     /// <summary>
     /// Returns null when the file is missing or unreadable, and also pushes the loaded values into
-    /// the menu controls as a side effect.
+    /// the menu controls as a side effect, except while a language change is saved.
     /// </summary>
     ConfigModel LoadConfigs()
     {
@@ -176,7 +176,7 @@ public class MenuController : MonoBehaviour
             var configs = (ConfigModel)serializer.Deserialize(reader);
             normalFile.Close();
 
-            if (configs != null)
+            if (configs != null && !isChangingLanguage)
             {
                 // Formata o texto da resolução da forma que está nos dropdowns
                 string resolutionText = $"{configs.resolution.width} x {configs.resolution.height} p";

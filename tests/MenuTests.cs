@@ -164,7 +164,9 @@ public class MenuTests
         Assert.Equal((int)Language.English, menu.language.value);
         Assert.Equal("New Game", Label("new_game").text);
 
+        menu.resolution.value = 3;
         menu.language.value = (int)Language.Portuguese;
         Assert.Equal("Novo Jogo", Label("new_game").text);
+        Assert.Equal(3, menu.resolution.value);
     }
 }
