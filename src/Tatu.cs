@@ -27,6 +27,7 @@ public class Tatu : EnemyMelee
 
     protected void MovementX() { 
         // Detecta colisão usando Linecast
+        bool wasColliding = isColliding;
         isColliding = Physics2D.Linecast(vision1.position, vision2.position, layer);
         Debug.DrawLine(vision1.position, vision2.position, Color.blue);
 
@@ -35,9 +36,9 @@ public class Tatu : EnemyMelee
             direction = 1; 
         } else if (transform.position.x > point2.position.x) {
             direction = -1;
-        } else if (isColliding) {  
-            // Flips every step while the linecast keeps hitting, so a hit that lasts two steps
-            // cancels itself out.
+        } else if (isColliding && !wasColliding) {  
+            // Flips once when the linecast starts hitting, so a hit that lasts several steps does
+            // not flip it back.
             direction *= -1; 
         }
 

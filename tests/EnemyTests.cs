@@ -123,19 +123,27 @@ public class EnemyTests
     }
 
     [Fact]
-    public void TucanoTurnsAtAWall()
+    public void TucanoTatuAndPecariTurnAtAWall()
     {
-        Tucano tucano = null;
+        EnemyMelee[] enemies = null;
         Host host = Play.Start(() =>
         {
             World(-30f);
-            Program.Ground(3f, 1f, 1f, 2f, Program.WallLayer);
-            tucano = Enemy<Tucano>("Tucano", 0f, 0.5f, Program.Stats("Tucano", 5f, 2f, true));
+            foreach (float x in new[] { 0f, 20f, 40f })
+                Program.Ground(x + 3f, 1f, 1f, 2f, Program.WallLayer);
+            enemies = new EnemyMelee[] { Enemy<Tucano>("Tucano", 0f, 0.5f, Program.Stats("Tucano", 5f, 2f, true)),
+                Enemy<Tatu>("Tatu", 20f, 0.5f, Program.Stats("Tatu", 5f, 2f, true)), Enemy<Pecari>("Pecari", 40f, 0.5f, Program.Stats("Pecari", 5f, 2f, true)) };
         });
+        // Eyes from behind the body to ahead of it still see the wall for a while after turning.
+        for (int i = 0; i < 3; i++)
+            Play.Get<Transform>(enemies[i], "vision1").position = new Vector3(i * 20f - 1f, 0.5f);
 
-        host.Run(1f);
-        Assert.True(tucano.GetComponent<Rigidbody2D>().velocity.x < 0f);
-        Assert.True(tucano.transform.position.x < 1.6f);
+        host.Run(1.5f);
+        for (int i = 0; i < 3; i++)
+        {
+            Assert.True(enemies[i].GetComponent<Rigidbody2D>().velocity.x < 0f);
+            Assert.True(enemies[i].transform.position.x < i * 20f + 1f);
+        }
     }
 
     private static (Pecari, GameObject) PecariScene(out Host host)
