@@ -33,9 +33,9 @@ public class PlayerOneWayPlatform : MonoBehaviour
 
     private void OnCollisionExit2D(Collision2D collision)
     {
-        if (collision.gameObject.CompareTag("OneWayPlatform"))
+        if (collision.gameObject == currentOneWayPlatform)
         {
-            // Clears on any tagged exit, so touching two platforms and leaving one forgets both.
+            // Clears only on leaving the platform last touched.
             currentOneWayPlatform = null;
         }
     }

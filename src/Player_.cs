@@ -211,8 +211,9 @@ public class Player_ : MonoBehaviour
             jumpFinish = Time.time + wallJumpDuration;
             jumpBufferTimeCounter = 0f;
             jumpFromWall = true;
-            // Flip before the impulse so direction already points away from the wall.
-            Flip();
+            // Flip before the impulse when facing the wall, so direction points away from it.
+            if (Physics2D.OverlapCircle(transform.position + new Vector3(wallOffset.x * direction, 0f), wallRadius, wallLayer))
+                Flip();
             rbPlayer.velocity = Vector2.zero;
             rbPlayer.AddForce(new Vector2(horizontalJumpForce * direction, jumpForce), ForceMode2D.Impulse);
             ghost.SetJumpGhost();
