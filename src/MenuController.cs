@@ -176,6 +176,8 @@ public class MenuController : MonoBehaviour
             var configs = (ConfigModel)serializer.Deserialize(reader);
             normalFile.Close();
 
+            // isChangingLanguage is set while OnLanguageChange runs, so saving the language neither
+            // reverts unsaved edits in the controls nor fires the dropdown's onValueChanged again.
             if (configs != null && !isChangingLanguage)
             {
                 // Formata o texto da resolução da forma que está nos dropdowns
@@ -217,12 +219,7 @@ public class MenuController : MonoBehaviour
                 MusicVolume.value = configs.MusicVolume;
                 SFXVolume.value = configs.SFXVolume;
 
-                // Set while OnLanguageChange runs, so saving the language does not write the
-                // dropdown back and fire onValueChanged again.
-                if (!isChangingLanguage)
-                {
-                    language.value = (int)configs.language;
-                }
+                language.value = (int)configs.language;
 }
             return configs;
         }
