@@ -199,7 +199,7 @@ public class PlayerMovement : MonoBehaviour
     private void SetCoyoteTime()
     {
         // Refilled every grounded frame and counted down in the air, where it can go negative.
-        coyoteTimeCounter = isGrounded ? coyoteTime : coyoteTimeCounter -= Time.deltaTime;
+        coyoteTimeCounter = isGrounded ? coyoteTime : coyoteTimeCounter - Time.deltaTime;
     }
 
     private void Jump()
