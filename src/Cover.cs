@@ -29,7 +29,7 @@ public class Cover : MonoBehaviour
         timer += Time.deltaTime;
 
         // delay is 0, so any key from the first frame starts the cover; started keeps it to once.
-        if (timer >= delay && !started && Input.anyKeyDown && !started)
+        if (timer >= delay && !started && Input.anyKeyDown)
         {
             OnButtonPress();
         }
